@@ -1,0 +1,20 @@
+[System.Serializable]
+public enum BrushKind
+{
+    HeiXiang,
+    HeiShi,
+    HeiJiang,
+    HeiZu,
+    HeiJu,
+    HeiPao,
+    HeiMa,
+    HongXiang,
+    HongShi,
+    HongJiang,
+    HongZu,
+    HongJu,
+    HongPao,
+    HongMa,
+    CantReach,
+    Eraser
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum ChessBoardKind
+{
+    CantReach,
+    Empty,
+    HasReached
+}
