@@ -18,6 +18,7 @@ public class AudioManager : MonoBehaviour {
             return;
         }
         Instance = this;
+        DontDestroyOnLoad(gameObject);
         bgmSource.loop = true;
         bgmSource.clip = bgmClip;
         bgmSource.Play();

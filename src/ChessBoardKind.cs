@@ -1,7 +1,7 @@
 [System.Serializable]
 public enum ChessBoardKind
 {
-    CantReach,
+    UnReachable,
     Empty,
     HasReached
 }

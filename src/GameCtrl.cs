@@ -180,6 +180,7 @@ public class GameCtrl : MonoBehaviour {
                 PlayerPrefs.SetInt("currentLevelNum", num);
                 PlayerPrefs.SetString("currentLevel", LevelManager.Instance.GetName(num));
                 SceneManager.LoadScene("GameScene");
+                UIManager.Instance.sceneKind = SceneKind.GAME;
             } else {
                 SceneManager.LoadScene("LevelSelect");
             }
@@ -190,6 +191,7 @@ public class GameCtrl : MonoBehaviour {
                 PlayerPrefs.SetInt("currentLevelNum", num);
                 PlayerPrefs.SetString("currentLevel", LevelManager.Instance.GetName(num));
                 SceneManager.LoadScene("GameScene");
+                UIManager.Instance.sceneKind = SceneKind.GAME;
             } else {
                 SceneManager.LoadScene("LevelSelect");
             }

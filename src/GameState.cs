@@ -8,5 +8,6 @@ public enum GameState
     WaitForTouch,
     WaitForMove,
     Moving,
-    CantTouch
+    CantTouch,
+    NothingCanDo
 }

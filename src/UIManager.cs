@@ -15,6 +15,7 @@ public class UIManager : MonoBehaviour
             return;
         }
         Instance = this;
+        DontDestroyOnLoad(gameObject);
         sceneKind = SceneKind.SELECT;
     }
 
