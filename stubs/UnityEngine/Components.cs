@@ -37,7 +37,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1f, 1f, 1f);
     }
 
@@ -56,7 +55,7 @@ namespace UnityEngine
             foreach (GameObject go in Engine.objects.Where(g => g.activeInHierarchy))
                 foreach (BoxCollider box in go.components.OfType<BoxCollider>())
                 {
-                    Vector3 c = box.transform.position + box.center;
+                    Vector3 c = box.transform.position;
                     float distance = c.z - box.size.z / 2f - ray.origin.z;
                     if (Math.Abs(ray.origin.x - c.x) <= box.size.x / 2f && Math.Abs(ray.origin.y - c.y) <= box.size.y / 2f
                         && distance >= 0f && distance <= best)

@@ -55,7 +55,6 @@ namespace UnityEngine
             return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f;
         }
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Quaternion
