@@ -83,9 +83,14 @@ public static class Host
     {
         string[] parts = target.Split('.');
         Type type = typeof(GameCtrl).Assembly.GetType(parts[0]);
-        MethodInfo get = typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type);
+        MethodInfo method = type?.GetMethod(parts.Last());
+        MethodInfo get = typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type ?? typeof(Component));
         object component = Live().Where(g => g.activeInHierarchy).Select(g => get.Invoke(g, null)).FirstOrDefault(c => c != null);
-        MethodInfo method = type.GetMethod(parts[1]);
+        if (method == null || (component == null && !method.IsStatic))
+        {
+            Console.WriteLine("no live " + target);
+            return;
+        }
         object[] args = method.GetParameters().Length == 0 ? null : new object[] { Live().FirstOrDefault(g => g.name == objName) };
         method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
     }
