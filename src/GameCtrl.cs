@@ -128,8 +128,8 @@ public class GameCtrl : MonoBehaviour {
         // now empty, it goes back to Empty.
         if (lastRecord.hasReachTo) {
             GameModel.Instance.currentChessBoard.board[ChessBoard.GetIndex(lastRecord.posTo)] = ChessBoardKind.HasReached;
-            if (!GameView.Instance.HasHasReach(lastRecord.posFrom)) {
-                GameView.Instance.CreateHasReach(lastRecord.posFrom);
+            if (!GameView.Instance.HasHasReach(lastRecord.posTo)) {
+                GameView.Instance.CreateHasReach(lastRecord.posTo);
             }
         } else if (!chess2.hasChess) {
             GameModel.Instance.currentChessBoard.board[ChessBoard.GetIndex(lastRecord.posTo)] = ChessBoardKind.Empty;
@@ -164,6 +164,7 @@ public class GameCtrl : MonoBehaviour {
             }
             WinAniCtrl.Instance.Play(text);
         } else {
+            PlayerPrefs.SetInt("maxLevelNum", PlayerPrefs.GetInt("currentLevelNum", 1));
             SceneManager.LoadScene("LevelSelect");
             UIManager.Instance.sceneKind = SceneKind.SELECT;
         }
