@@ -234,8 +234,8 @@ public class Chess {
     /// square, so an enemy piece is included as a capture.
     /// </summary>
     public void UpdateJu(ChessBoard board) {
-        for (int num = (int)(pos.x - 1); num >= 1; num--) {
-            Vector2 pos = new Vector2(num, this.pos.y);
+        for (int x = (int)(pos.x - 1); x >= 1; x--) {
+            Vector2 pos = new Vector2(x, this.pos.y);
             JudgeCanTouch(pos, board);
             // Reaching an UnReachable square does not stop the scan, so the piece can pass over
             // it.
@@ -243,22 +243,22 @@ public class Chess {
                 break;
             }
         }
-        for (int i = (int)(pos.x + 1); i <= 9; i++) {
-            Vector2 pos = new Vector2(i, this.pos.y);
+        for (int x = (int)(pos.x + 1); x <= 9; x++) {
+            Vector2 pos = new Vector2(x, this.pos.y);
             JudgeCanTouch(pos, board);
             if (!ChessBoard.InBoard(pos) || board.GetChess(pos).hasChess) {
                 break;
             }
         }
-        for (int j = (int)(pos.y - 1); j >= 1; j--) {
-            Vector2 pos = new Vector2(this.pos.x, j);
+        for (int y = (int)(pos.y - 1); y >= 1; y--) {
+            Vector2 pos = new Vector2(this.pos.x, y);
             JudgeCanTouch(pos, board);
             if (!ChessBoard.InBoard(pos) || board.GetChess(pos).hasChess) {
                 break;
             }
         }
-        for (int k = (int)(pos.y + 1); k <= 10; k++) {
-            Vector2 pos = new Vector2(this.pos.x, k);
+        for (int y = (int)(pos.y + 1); y <= 10; y++) {
+            Vector2 pos = new Vector2(this.pos.x, y);
             JudgeCanTouch(pos, board);
             if (!ChessBoard.InBoard(pos) || board.GetChess(pos).hasChess) {
                 break;
@@ -266,83 +266,83 @@ public class Chess {
         }
     }
     /// <summary>
-    /// flag turns true at the first piece met; after that, empty squares are skipped and only the
-    /// next piece, if it is an enemy, is added.
+    /// hasScreen turns true at the first piece met; after that, empty squares are skipped and only
+    /// the next piece, if it is an enemy, is added.
     /// </summary>
     public void UpdatePao(ChessBoard board) {
-        bool flag = false;
-        for (int num = (int)(pos.x - 1); num >= 1; num--) {
-            Vector2 vector = new Vector2(num, pos.y);
+        bool hasScreen = false;
+        for (int x = (int)(pos.x - 1); x >= 1; x--) {
+            Vector2 target = new Vector2(x, pos.y);
             // UnReachable squares are skipped entirely, neither added nor counted as a screen.
-            if (ChessBoard.InBoard(vector) && board.CanReach(pos) && board.board[ChessBoard.GetIndex(vector)] != ChessBoardKind.UnReachable) {
-                if (!flag) {
-                    if (!board.GetChess(vector).hasChess) {
-                        nextPos.Add(vector);
+            if (ChessBoard.InBoard(target) && board.CanReach(pos) && board.board[ChessBoard.GetIndex(target)] != ChessBoardKind.UnReachable) {
+                if (!hasScreen) {
+                    if (!board.GetChess(target).hasChess) {
+                        nextPos.Add(target);
                     } else {
-                        flag = true;
+                        hasScreen = true;
                     }
-                } else if (board.GetChess(vector).hasChess) {
-                    if (board.GetChess(vector).camp == camp) {
+                } else if (board.GetChess(target).hasChess) {
+                    if (board.GetChess(target).camp == camp) {
                         break;
                     }
-                    nextPos.Add(vector);
+                    nextPos.Add(target);
                     break;
                 }
             }
         }
-        flag = false;
-        for (int i = (int)(pos.x + 1); i <= 9; i++) {
-            Vector2 vector = new Vector2(i, pos.y);
-            if (ChessBoard.InBoard(vector) && board.CanReach(pos) && board.board[ChessBoard.GetIndex(vector)] != ChessBoardKind.UnReachable) {
-                if (!flag) {
-                    if (!board.GetChess(vector).hasChess) {
-                        nextPos.Add(vector);
+        hasScreen = false;
+        for (int x = (int)(pos.x + 1); x <= 9; x++) {
+            Vector2 target = new Vector2(x, pos.y);
+            if (ChessBoard.InBoard(target) && board.CanReach(pos) && board.board[ChessBoard.GetIndex(target)] != ChessBoardKind.UnReachable) {
+                if (!hasScreen) {
+                    if (!board.GetChess(target).hasChess) {
+                        nextPos.Add(target);
                     } else {
-                        flag = true;
+                        hasScreen = true;
                     }
-                } else if (board.GetChess(vector).hasChess) {
-                    if (board.GetChess(vector).camp == camp) {
+                } else if (board.GetChess(target).hasChess) {
+                    if (board.GetChess(target).camp == camp) {
                         break;
                     }
-                    nextPos.Add(vector);
+                    nextPos.Add(target);
                     break;
                 }
             }
         }
-        flag = false;
-        for (int j = (int)(pos.y - 1); j >= 1; j--) {
-            Vector2 vector = new Vector2(pos.x, j);
-            if (ChessBoard.InBoard(vector) && board.CanReach(pos) && board.board[ChessBoard.GetIndex(vector)] != ChessBoardKind.UnReachable) {
-                if (!flag) {
-                    if (!board.GetChess(vector).hasChess) {
-                        nextPos.Add(vector);
+        hasScreen = false;
+        for (int y = (int)(pos.y - 1); y >= 1; y--) {
+            Vector2 target = new Vector2(pos.x, y);
+            if (ChessBoard.InBoard(target) && board.CanReach(pos) && board.board[ChessBoard.GetIndex(target)] != ChessBoardKind.UnReachable) {
+                if (!hasScreen) {
+                    if (!board.GetChess(target).hasChess) {
+                        nextPos.Add(target);
                     } else {
-                        flag = true;
+                        hasScreen = true;
                     }
-                } else if (board.GetChess(vector).hasChess) {
-                    if (board.GetChess(vector).camp == camp) {
+                } else if (board.GetChess(target).hasChess) {
+                    if (board.GetChess(target).camp == camp) {
                         break;
                     }
-                    nextPos.Add(vector);
+                    nextPos.Add(target);
                     break;
                 }
             }
         }
-        flag = false;
-        for (int k = (int)(pos.y + 1); k <= 10; k++) {
-            Vector2 vector = new Vector2(pos.x, k);
-            if (ChessBoard.InBoard(vector) && board.CanReach(pos) && board.board[ChessBoard.GetIndex(vector)] != ChessBoardKind.UnReachable) {
-                if (!flag) {
-                    if (!board.GetChess(vector).hasChess) {
-                        nextPos.Add(vector);
+        hasScreen = false;
+        for (int y = (int)(pos.y + 1); y <= 10; y++) {
+            Vector2 target = new Vector2(pos.x, y);
+            if (ChessBoard.InBoard(target) && board.CanReach(pos) && board.board[ChessBoard.GetIndex(target)] != ChessBoardKind.UnReachable) {
+                if (!hasScreen) {
+                    if (!board.GetChess(target).hasChess) {
+                        nextPos.Add(target);
                     } else {
-                        flag = true;
+                        hasScreen = true;
                     }
-                } else if (board.GetChess(vector).hasChess) {
-                    if (board.GetChess(vector).camp == camp) {
+                } else if (board.GetChess(target).hasChess) {
+                    if (board.GetChess(target).camp == camp) {
                         break;
                     }
-                    nextPos.Add(vector);
+                    nextPos.Add(target);
                     break;
                 }
             }
@@ -376,23 +376,23 @@ public class Chess {
     /// </summary>
     public void UpdateHeiXiang(ChessBoard board) {
         Vector2 pos = this.pos + new Vector2(-2f, 2f);
-        Vector2 pos2 = this.pos + new Vector2(-1f, 1f);
-        if (ChessBoard.InBoard(pos2) && !board.GetChess(pos2).hasChess && pos.y <= 5f) {
+        Vector2 midPos = this.pos + new Vector2(-1f, 1f);
+        if (ChessBoard.InBoard(midPos) && !board.GetChess(midPos).hasChess && pos.y <= 5f) {
             JudgeCanTouch(pos, board);
         }
         pos = this.pos + new Vector2(-2f, -2f);
-        pos2 = this.pos + new Vector2(-1f, -1f);
-        if (ChessBoard.InBoard(pos2) && !board.GetChess(pos2).hasChess && pos.y <= 5f) {
+        midPos = this.pos + new Vector2(-1f, -1f);
+        if (ChessBoard.InBoard(midPos) && !board.GetChess(midPos).hasChess && pos.y <= 5f) {
             JudgeCanTouch(pos, board);
         }
         pos = this.pos + new Vector2(2f, 2f);
-        pos2 = this.pos + new Vector2(1f, 1f);
-        if (ChessBoard.InBoard(pos2) && !board.GetChess(pos2).hasChess && pos.y <= 5f) {
+        midPos = this.pos + new Vector2(1f, 1f);
+        if (ChessBoard.InBoard(midPos) && !board.GetChess(midPos).hasChess && pos.y <= 5f) {
             JudgeCanTouch(pos, board);
         }
         pos = this.pos + new Vector2(2f, -2f);
-        pos2 = this.pos + new Vector2(1f, -1f);
-        if (ChessBoard.InBoard(pos2) && !board.GetChess(pos2).hasChess && pos.y <= 5f) {
+        midPos = this.pos + new Vector2(1f, -1f);
+        if (ChessBoard.InBoard(midPos) && !board.GetChess(midPos).hasChess && pos.y <= 5f) {
             JudgeCanTouch(pos, board);
         }
     }
@@ -401,23 +401,23 @@ public class Chess {
     /// </summary>
     public void UpdateHongXiang(ChessBoard board) {
         Vector2 pos = this.pos + new Vector2(-2f, -2f);
-        Vector2 pos2 = this.pos + new Vector2(-1f, -1f);
-        if (ChessBoard.InBoard(pos2) && !board.GetChess(pos2).hasChess && pos.y >= 6f) {
+        Vector2 midPos = this.pos + new Vector2(-1f, -1f);
+        if (ChessBoard.InBoard(midPos) && !board.GetChess(midPos).hasChess && pos.y >= 6f) {
             JudgeCanTouch(pos, board);
         }
         pos = this.pos + new Vector2(-2f, 2f);
-        pos2 = this.pos + new Vector2(-1f, 1f);
-        if (ChessBoard.InBoard(pos2) && !board.GetChess(pos2).hasChess && pos.y >= 6f) {
+        midPos = this.pos + new Vector2(-1f, 1f);
+        if (ChessBoard.InBoard(midPos) && !board.GetChess(midPos).hasChess && pos.y >= 6f) {
             JudgeCanTouch(pos, board);
         }
         pos = this.pos + new Vector2(2f, 2f);
-        pos2 = this.pos + new Vector2(1f, 1f);
-        if (ChessBoard.InBoard(pos2) && !board.GetChess(pos2).hasChess && pos.y >= 6f) {
+        midPos = this.pos + new Vector2(1f, 1f);
+        if (ChessBoard.InBoard(midPos) && !board.GetChess(midPos).hasChess && pos.y >= 6f) {
             JudgeCanTouch(pos, board);
         }
         pos = this.pos + new Vector2(2f, -2f);
-        pos2 = this.pos + new Vector2(1f, -1f);
-        if (ChessBoard.InBoard(pos2) && !board.GetChess(pos2).hasChess && pos.y >= 6f) {
+        midPos = this.pos + new Vector2(1f, -1f);
+        if (ChessBoard.InBoard(midPos) && !board.GetChess(midPos).hasChess && pos.y >= 6f) {
             JudgeCanTouch(pos, board);
         }
     }
