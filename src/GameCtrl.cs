@@ -33,38 +33,38 @@ public class GameCtrl : MonoBehaviour {
                 oriChessPos = boardPos;
                 GameView.Instance.CreateChessTemp(oriChess);
                 GameModel.Instance.gameState = GameState.WaitForMove;
-                SpriteRenderer component2 = GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].GetComponent<SpriteRenderer>();
-                component2.sortingOrder = component2.sortingOrder + 1;
+                SpriteRenderer chessRenderer = GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].GetComponent<SpriteRenderer>();
+                chessRenderer.sortingOrder = chessRenderer.sortingOrder + 1;
             }
         }
         if (GameModel.Instance.gameState == GameState.WaitForMove) {
             if (InputManager.Instance.GetMouse()) {
-                Vector2 vector = InputManager.Instance.MouseWorldPos();
+                Vector2 mouseWorldPos = InputManager.Instance.MouseWorldPos();
                 // The piece snaps to whichever of its start square and its legal targets is
                 // nearest the pointer; ties go to the later entry, and 1000 sets the starting
                 // distance limit.
-                float num = 1000f;
-                int num2 = 0;
-                if (Vector2.Distance(vector, ChessBoardPosMgr.Instance.GetWorldPos(oriChessPos)) <= num) {
-                    num = Vector2.Distance(vector, ChessBoardPosMgr.Instance.GetWorldPos(oriChessPos));
-                    num2 = 0;
+                float minDistance = 1000f;
+                int nearest = 0;
+                if (Vector2.Distance(mouseWorldPos, ChessBoardPosMgr.Instance.GetWorldPos(oriChessPos)) <= minDistance) {
+                    minDistance = Vector2.Distance(mouseWorldPos, ChessBoardPosMgr.Instance.GetWorldPos(oriChessPos));
+                    nearest = 0;
                 }
                 for (int i = 0; i < oriChess.nextPos.Count; i++) {
-                    if (Vector2.Distance(vector, ChessBoardPosMgr.Instance.GetWorldPos(oriChess.nextPos[i])) <= num) {
-                        num = Vector2.Distance(vector, ChessBoardPosMgr.Instance.GetWorldPos(oriChess.nextPos[i]));
-                        num2 = i + 1;
+                    if (Vector2.Distance(mouseWorldPos, ChessBoardPosMgr.Instance.GetWorldPos(oriChess.nextPos[i])) <= minDistance) {
+                        minDistance = Vector2.Distance(mouseWorldPos, ChessBoardPosMgr.Instance.GetWorldPos(oriChess.nextPos[i]));
+                        nearest = i + 1;
                     }
                 }
-                if (num2 == 0) {
+                if (nearest == 0) {
                     GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].transform.position = ChessBoardPosMgr.Instance.GetWorldPos(oriChessPos);
                 } else {
-                    GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].transform.position = ChessBoardPosMgr.Instance.GetWorldPos(oriChess.nextPos[num2 - 1]);
+                    GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].transform.position = ChessBoardPosMgr.Instance.GetWorldPos(oriChess.nextPos[nearest - 1]);
                 }
             }
             if (InputManager.Instance.GetMouseUp()) {
                 GameView.Instance.DesChessTemp();
-                SpriteRenderer component = GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].GetComponent<SpriteRenderer>();
-                component.sortingOrder = component.sortingOrder - 1;
+                SpriteRenderer chessRenderer = GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].GetComponent<SpriteRenderer>();
+                chessRenderer.sortingOrder = chessRenderer.sortingOrder - 1;
                 // A move is taken only if the drop spot equals a target exactly; snapping ensures
                 // this, and dropping on the start square cancels.
                 if (GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].transform.position == ChessBoardPosMgr.Instance.GetWorldPos(oriChessPos)) {
@@ -72,8 +72,7 @@ public class GameCtrl : MonoBehaviour {
                         GameModel.Instance.gameState = GameState.WaitForTouch;
                     }
                 } else {
-                    int j;
-                    for (j = 0; j < oriChess.nextPos.Count; j++) {
+                    for (int j = 0; j < oriChess.nextPos.Count; j++) {
                         if (GameView.Instance.listChess[ChessBoard.GetIndex(oriChessPos)].transform.position == ChessBoardPosMgr.Instance.GetWorldPos(oriChess.nextPos[j])) {
                             // Sprites are removed before PlayAStep changes the model, since
                             // DesChess works from the current pieces.
@@ -106,12 +105,12 @@ public class GameCtrl : MonoBehaviour {
         }
         GameView.Instance.ClearChessNext();
         RecordStep lastRecord = GameModel.Instance.GetLastRecord();
-        Chess chess = GameModel.Instance.currentChessBoard.chesses[ChessBoard.GetIndex(lastRecord.posFrom)];
-        Chess chess2 = GameModel.Instance.currentChessBoard.chesses[ChessBoard.GetIndex(lastRecord.posTo)];
+        Chess chessFrom = GameModel.Instance.currentChessBoard.chesses[ChessBoard.GetIndex(lastRecord.posFrom)];
+        Chess chessTo = GameModel.Instance.currentChessBoard.chesses[ChessBoard.GetIndex(lastRecord.posTo)];
         GameView.Instance.DesChess(lastRecord.posFrom);
-        chess.kind = lastRecord.chessKindFrom;
-        chess.camp = lastRecord.campFrom;
-        GameView.Instance.CreateChess(chess);
+        chessFrom.kind = lastRecord.chessKindFrom;
+        chessFrom.camp = lastRecord.campFrom;
+        GameView.Instance.CreateChess(chessFrom);
         // The square the piece came from was visited before the move, so it goes back to
         // HasReached with its marker removed.
         GameModel.Instance.currentChessBoard.board[ChessBoard.GetIndex(lastRecord.posFrom)] = ChessBoardKind.HasReached;
@@ -119,10 +118,10 @@ public class GameCtrl : MonoBehaviour {
             GameView.Instance.DesHasReach(lastRecord.posFrom);
         }
         GameView.Instance.DesChess(lastRecord.posTo);
-        chess2.kind = lastRecord.chessKindTo;
-        chess2.camp = lastRecord.campTo;
-        if (chess2.hasChess) {
-            GameView.Instance.CreateChess(chess2);
+        chessTo.kind = lastRecord.chessKindTo;
+        chessTo.camp = lastRecord.campTo;
+        if (chessTo.hasChess) {
+            GameView.Instance.CreateChess(chessTo);
         }
         // If the target was visited before the move it stays HasReached; if it was fresh and is
         // now empty, it goes back to Empty.
@@ -131,7 +130,7 @@ public class GameCtrl : MonoBehaviour {
             if (!GameView.Instance.HasHasReach(lastRecord.posTo)) {
                 GameView.Instance.CreateHasReach(lastRecord.posTo);
             }
-        } else if (!chess2.hasChess) {
+        } else if (!chessTo.hasChess) {
             GameModel.Instance.currentChessBoard.board[ChessBoard.GetIndex(lastRecord.posTo)] = ChessBoardKind.Empty;
             if (GameView.Instance.HasHasReach(lastRecord.posTo)) {
                 GameView.Instance.DesHasReach(lastRecord.posTo);
@@ -155,10 +154,10 @@ public class GameCtrl : MonoBehaviour {
         } else if (PlayerPrefs.GetInt("currentLevelNum", 1) < LevelManager.Instance.levelInfo.boards.Count) {
             WinAniCtrl.Instance.winCallOnce.AddListener(SceneJumpWin);
             string text = "";
-            int num = PlayerPrefs.GetInt("currentLevelNum", 1);
-            if (num < LevelManager.Instance.levelInfo.boards.Count) {
-                num++;
-                text = LevelManager.Instance.GetName(num);
+            int levelNum = PlayerPrefs.GetInt("currentLevelNum", 1);
+            if (levelNum < LevelManager.Instance.levelInfo.boards.Count) {
+                levelNum++;
+                text = LevelManager.Instance.GetName(levelNum);
             } else {
                 text = "已通关";
             }
@@ -175,22 +174,22 @@ public class GameCtrl : MonoBehaviour {
         // an earlier level keeps the saved progress.
         if (PlayerPrefs.GetInt("currentLevelNum", 1) >= PlayerPrefs.GetInt("maxLevelNum", 0)) {
             PlayerPrefs.SetInt("maxLevelNum", PlayerPrefs.GetInt("currentLevelNum", 1));
-            int num = PlayerPrefs.GetInt("currentLevelNum", 1);
-            if (num < LevelManager.Instance.levelInfo.boards.Count) {
-                num++;
-                PlayerPrefs.SetInt("currentLevelNum", num);
-                PlayerPrefs.SetString("currentLevel", LevelManager.Instance.GetName(num));
+            int levelNum = PlayerPrefs.GetInt("currentLevelNum", 1);
+            if (levelNum < LevelManager.Instance.levelInfo.boards.Count) {
+                levelNum++;
+                PlayerPrefs.SetInt("currentLevelNum", levelNum);
+                PlayerPrefs.SetString("currentLevel", LevelManager.Instance.GetName(levelNum));
                 SceneManager.LoadScene("GameScene");
                 UIManager.Instance.sceneKind = SceneKind.GAME;
             } else {
                 SceneManager.LoadScene("LevelSelect");
             }
         } else {
-            int num = PlayerPrefs.GetInt("currentLevelNum", 1);
-            if (num < LevelManager.Instance.levelInfo.boards.Count) {
-                num++;
-                PlayerPrefs.SetInt("currentLevelNum", num);
-                PlayerPrefs.SetString("currentLevel", LevelManager.Instance.GetName(num));
+            int levelNum = PlayerPrefs.GetInt("currentLevelNum", 1);
+            if (levelNum < LevelManager.Instance.levelInfo.boards.Count) {
+                levelNum++;
+                PlayerPrefs.SetInt("currentLevelNum", levelNum);
+                PlayerPrefs.SetString("currentLevel", LevelManager.Instance.GetName(levelNum));
                 SceneManager.LoadScene("GameScene");
                 UIManager.Instance.sceneKind = SceneKind.GAME;
             } else {
