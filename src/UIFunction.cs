@@ -59,10 +59,8 @@ public class UIFunction : MonoBehaviour
     // 对局页返回
     public void RetFromGameScene()
     {
-        {
-            WinAniCtrl.Instance.winCallOnce.AddListener(RetFromGameSceneCall);
-            WinAniCtrl.Instance.Play("返回途中");
-        }
+        WinAniCtrl.Instance.winCallOnce.AddListener(RetFromGameSceneCall);
+        WinAniCtrl.Instance.Play("返回途中");
     }
 
     /// <summary>
@@ -70,10 +68,8 @@ public class UIFunction : MonoBehaviour
     /// </summary>
     public static void RetFromGameSceneSta()
     {
-        {
-            WinAniCtrl.Instance.winCallOnce.AddListener(RetFromGameSceneCallSta);
-            WinAniCtrl.Instance.Play("返回途中");
-        }
+        WinAniCtrl.Instance.winCallOnce.AddListener(RetFromGameSceneCallSta);
+        WinAniCtrl.Instance.Play("返回途中");
     }
 
     public static void RetFromGameSceneCallSta()
