@@ -54,7 +54,6 @@ public class LevelSelectMgr : MonoBehaviour
             }
             // Every level is made playable, whatever its progress.
             go.GetComponent<LevelBlock>().canPlay = true;
-            go.GetComponent<LevelBlock>().canPlay = true;
         }
         maxIndexPos = tmpCounter + 1;
 
