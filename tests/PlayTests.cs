@@ -63,7 +63,7 @@ public class PlayTests : HostTest
         // Undoing the Ju's return to a visited square leaves no marker under the Ju put back.
         Run("drag -3 3.5 -1 3.5", "drag -3 1.5 -3 0.5", "drag -1 3.5 -3 3.5", "click GameCtrl.TakeBack");
         Assert.Equal("# * # HongJu # # # # #", Row(2));
-        Assert.False(Engine.objects.Any(g => g != null && g.GetComponent<SpriteRenderer>()?.sprite?.name == "HasReached" && g.transform.position == new Vector3(-1, 3.5f, 0)));
+        Assert.DoesNotContain(Engine.objects, g => g != null && g.GetComponent<SpriteRenderer>()?.sprite?.name == "HasReached" && g.transform.position == new Vector3(-1, 3.5f, 0));
     }
 
     [Fact]
